@@ -12,7 +12,11 @@ namespace Crestron.Logos.SplusLibrary
     public static class Functions
     {
         /// <summary>One S+ tick is 10 ms.</summary>
-        public static void Delay(int ticks) { Thread.Sleep(Math.Max(0, ticks) * 10); }
+        public static void Delay(int ticks)
+        {
+            SplusObject.Delaying();
+            Thread.Sleep(Math.Max(0, ticks) * 10);
+        }
 
         /// <summary>Drives the output high for the given ticks, then low.</summary>
         public static void Pulse(int ticks, DigitalOutput output)

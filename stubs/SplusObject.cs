@@ -51,6 +51,10 @@ namespace Crestron.Logos.SplusObjects
 
         readonly string instanceName;
         readonly ManualResetEventSlim initializationComplete = new ManualResetEventSlim(false);
+        // Clear from the end of initialization until FunctionMain first delays or returns: input
+        // events wait for FunctionMain's start-up code, as on the processor.
+        readonly ManualResetEventSlim mainSettled = new ManualResetEventSlim(true);
+        [ThreadStatic] static SplusObject functionMainOf;
         readonly HashSet<object> connectedInputs = new HashSet<object>();
         readonly Dictionary<string, Wait> pendingWaits = new Dictionary<string, Wait>();
         SplusStructureBase nvram;
@@ -75,9 +79,28 @@ namespace Crestron.Logos.SplusObjects
         /// <summary>Raised on every output change: kind ('d', 'a' or 's'), signal number and value.</summary>
         public event Action<char, uint, string> OutputChanged;
 
-        public void StartFunctionMain() { new Thread(() => FunctionMain(null)) { IsBackground = true }.Start(); }
+        /// <summary>Runs FunctionMain on its own thread; call before CompleteInitialization.</summary>
+        public void StartFunctionMain()
+        {
+            new Thread(() =>
+            {
+                functionMainOf = this;
+                try { FunctionMain(null); }
+                finally { mainSettled.Set(); }
+            }) { IsBackground = true }.Start();
+        }
 
-        public void CompleteInitialization() { initializationComplete.Set(); }
+        public void CompleteInitialization()
+        {
+            mainSettled.Reset();
+            initializationComplete.Set();
+        }
+
+        /// <summary>Called by Functions.Delay: FunctionMain's start-up code has run once it delays.</summary>
+        internal static void Delaying()
+        {
+            if (functionMainOf != null) functionMainOf.mainSettled.Set();
+        }
 
         /// <summary>Marks input n of a kind ('d', 'a' or 's') as connected.</summary>
         public void Connect(char kind, uint number)
@@ -107,6 +130,7 @@ namespace Crestron.Logos.SplusObjects
             var done = new TaskCompletionSource<bool>();
             new Thread(() =>
             {
+                mainSettled.Wait();
                 try { foreach (InputChangeHandlerList list in lists) list.Run(args); }
                 finally { done.SetResult(true); }
             }) { IsBackground = true }.Start();
