@@ -112,11 +112,23 @@ namespace Crestron.Logos.SplusObjects
         public void SetParameter(uint number, ushort value) { m_ParameterList[number].Value = value; }
 
         /// <summary>Sets a digital input; the task ends when the handlers of its event have run.</summary>
-        public Task DriveDigital(uint number, bool high) { return m_DigitalInputList[number].Drive(high); }
+        public Task DriveDigital(uint number, bool high)
+        {
+            mainSettled.Wait();
+            return m_DigitalInputList[number].Drive(high);
+        }
 
-        public Task DriveAnalog(uint number, ushort value) { return m_AnalogInputList[number].Drive(value); }
+        public Task DriveAnalog(uint number, ushort value)
+        {
+            mainSettled.Wait();
+            return m_AnalogInputList[number].Drive(value);
+        }
 
-        public Task DriveSerial(uint number, string text) { return m_StringInputList[number].Drive(text); }
+        public Task DriveSerial(uint number, string text)
+        {
+            mainSettled.Wait();
+            return m_StringInputList[number].Drive(text);
+        }
 
         internal void ReportOutput(char kind, uint number, string value)
         {
@@ -130,7 +142,6 @@ namespace Crestron.Logos.SplusObjects
             var done = new TaskCompletionSource<bool>();
             new Thread(() =>
             {
-                mainSettled.Wait();
                 try { foreach (InputChangeHandlerList list in lists) list.Run(args); }
                 finally { done.SetResult(true); }
             }) { IsBackground = true }.Start();

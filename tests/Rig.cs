@@ -56,12 +56,12 @@ sealed class Rig
         return Outputs.Where(o => o.StartsWith(prefix)).Select(o => o.Substring(prefix.Length)).LastOrDefault();
     }
 
-    public void WaitFor(Func<bool> condition, string what)
+    public void WaitFor(Func<bool> condition, string what, int timeout = Timeout)
     {
         var clock = System.Diagnostics.Stopwatch.StartNew();
         while (!condition())
         {
-            if (clock.ElapsedMilliseconds > Timeout) Assert.Fail("Timed out waiting for " + what + "; outputs: " + string.Join(" | ", Outputs));
+            if (clock.ElapsedMilliseconds > timeout) Assert.Fail("Timed out waiting for " + what + "; outputs: " + string.Join(" | ", Outputs));
             Thread.Sleep(20);
         }
     }
