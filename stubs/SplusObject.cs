@@ -51,9 +51,10 @@ namespace Crestron.Logos.SplusObjects
 
         readonly string instanceName;
         readonly ManualResetEventSlim initializationComplete = new ManualResetEventSlim(false);
-        // Clear from the end of initialization until FunctionMain first delays or returns: input
-        // events wait for FunctionMain's start-up code, as on the processor.
-        readonly ManualResetEventSlim mainSettled = new ManualResetEventSlim(true);
+        // Set once FunctionMain, after initialization, first delays or returns: input events wait
+        // for its start-up code, as on the processor. An input driven before that keeps its new
+        // value, and its event comes then.
+        readonly ManualResetEventSlim mainSettled = new ManualResetEventSlim(false);
         [ThreadStatic] static SplusObject functionMainOf;
         readonly HashSet<object> connectedInputs = new HashSet<object>();
         readonly Dictionary<string, Wait> pendingWaits = new Dictionary<string, Wait>();
@@ -90,11 +91,7 @@ namespace Crestron.Logos.SplusObjects
             }) { IsBackground = true }.Start();
         }
 
-        public void CompleteInitialization()
-        {
-            mainSettled.Reset();
-            initializationComplete.Set();
-        }
+        public void CompleteInitialization() { initializationComplete.Set(); }
 
         /// <summary>Called by Functions.Delay: FunctionMain's start-up code has run once it delays.</summary>
         internal static void Delaying()
@@ -114,20 +111,25 @@ namespace Crestron.Logos.SplusObjects
         /// <summary>Sets a digital input; the task ends when the handlers of its event have run.</summary>
         public Task DriveDigital(uint number, bool high)
         {
-            mainSettled.Wait();
+            WaitForFunctionMainStartUp();
             return m_DigitalInputList[number].Drive(high);
         }
 
         public Task DriveAnalog(uint number, ushort value)
         {
-            mainSettled.Wait();
+            WaitForFunctionMainStartUp();
             return m_AnalogInputList[number].Drive(value);
         }
 
         public Task DriveSerial(uint number, string text)
         {
-            mainSettled.Wait();
+            WaitForFunctionMainStartUp();
             return m_StringInputList[number].Drive(text);
+        }
+
+        void WaitForFunctionMainStartUp()
+        {
+            if (initializationComplete.IsSet) mainSettled.Wait();
         }
 
         internal void ReportOutput(char kind, uint number, string value)
@@ -142,6 +144,7 @@ namespace Crestron.Logos.SplusObjects
             var done = new TaskCompletionSource<bool>();
             new Thread(() =>
             {
+                mainSettled.Wait();
                 try { foreach (InputChangeHandlerList list in lists) list.Run(args); }
                 finally { done.SetResult(true); }
             }) { IsBackground = true }.Start();

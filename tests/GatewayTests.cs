@@ -53,10 +53,10 @@ public class GatewayTests
         Rig rig = Run();
         rig.S(0, "00");
         rig.S(1, "01 02");
-        for (int i = 0; i < 40; i++)
+        for (int i = 0; i < 50; i++)
         {
             rig.S(0, "00");
-            Thread.Sleep(10);
+            Thread.Sleep(20);
         }
         Assert.Empty(rig.Sent(1));
         rig.WaitFor(() => rig.Sent(1).Length == 1, "TX$ after the bus is quiet");
@@ -66,13 +66,14 @@ public class GatewayTests
     public void CollisionResendsAndPulsesRtsUntilTenPulses()
     {
         Rig rig = Run();
+        rig.S(2, "05");
         rig.S(1, "01 02");
-        rig.WaitFor(() => rig.Sent(1).Length == 1, "TX$");
+        rig.WaitFor(() => rig.Sent(1).Length == 2, "TX$");
         rig.D(0, 1);
         rig.D(0, 0);
         Assert.Equal(10, Pulses(rig));
         Assert.Equal("1", rig.Last('a', 0));
-        Assert.Equal(new[] { "F7 FD 01 F4", "F7 FD 01 F4" }, rig.Sent(1));
+        Assert.Equal(new[] { "D7 00 D7", "F7 FD 01 F4", "F7 FD 01 F4" }, rig.Sent(1));
     }
 
     [Fact]
@@ -116,6 +117,7 @@ public class GatewayTests
         Rig rig = Run(module1: 0);
         rig.S(0, Frame);
         Assert.Empty(rig.Outputs);
+        Assert.DoesNotContain("Error", rig.Console);
     }
 
     [Fact]

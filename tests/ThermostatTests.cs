@@ -16,8 +16,8 @@ public class ThermostatTests
         {
             foreach (uint zone in centralizedBeforeStart)
             {
-                rig.D(zone, 1);
-                rig.D(240 + zone, 1);
+                rig.Module.DriveDigital(zone, true);
+                rig.Module.DriveDigital(240 + zone, true);
             }
         });
     }
