@@ -91,7 +91,7 @@ public class FanCoilTests
     {
         Rig rig = RunEnabled(2);
         rig.A(2, 2100);
-        rig.A(1, 225);
+        rig.A(1, 2250);
         Assert.Equal("010 1", Fans(rig));
         rig.A(1, 235);
         Assert.Equal("001 1", Fans(rig));
@@ -178,6 +178,7 @@ public class FanCoilTests
         rig.A(1, 60);
         Thread.Sleep(1000);
         Assert.True(On(rig, 8));
+        Assert.Equal("100 0", Fans(rig));
         rig.A(1, 75);
         rig.WaitFor(() => !On(rig, 8) && Fans(rig) == "000 0" && rig.Console.Contains("OFF Antifreeze= 50"), "frost protection's end");
     }

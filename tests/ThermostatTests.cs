@@ -174,8 +174,8 @@ public class ThermostatTests
         rig.S(0, "0A 10 01");
         rig.S(0, "0A 10 00");
         rig.S(0, "0A 10 81");
-        rig.S(0, "0B 10 23 00 D2");
-        Assert.Equal(new[] { "d 496 = 1", "d 736 = 1", "d 496 = 0", "a 256 = 210" }, rig.Outputs.Skip(before));
+        rig.S(0, "0B 10 23 01 04");
+        Assert.Equal(new[] { "d 496 = 1", "d 736 = 1", "d 496 = 0", "a 256 = 260" }, rig.Outputs.Skip(before));
     }
 
     [Fact]
