@@ -48,6 +48,21 @@ public class GatewayTests
     }
 
     [Fact]
+    public void QueueGoesOnPastSlot128()
+    {
+        Rig rig = Run();
+        for (int n = 1; n <= 130; n++)
+        {
+            rig.S(1, "01 " + n.ToString("X2"));
+            if (n == 120) rig.WaitFor(() => rig.Sent(1).Length >= 10, "the first sends");
+        }
+        rig.WaitFor(() => rig.Sent(1).Length >= 130, "130 sends", 120000);
+        string[] frames = Enumerable.Range(1, 130).Select(n => ~n & 0xFF)
+            .Select(b => string.Format("F7 {0:X2} {1:X2} {2:X2}", b, (0xF7 + b) >> 8, (0xF7 + b) & 0xFF)).ToArray();
+        Assert.Equal(frames, rig.Sent(1));
+    }
+
+    [Fact]
     public void NothingIsSentWhileRxIsBusy()
     {
         Rig rig = Run();

@@ -182,8 +182,8 @@ namespace UserModule_GALRONO
                             { 
                             __context__.SourceCodeLine = 253;
                             // INDEX is advanced before use, so the queue is 1-based and QUEUE$[0]
-                            // is never sent.
-                            INDEX = (ushort) ( (INDEX + 1) ) ; 
+                            // is never sent. Like H, it wraps from slot 128 back to slot 1.
+                            INDEX = (ushort) ( ((INDEX % 128) + 1) ) ; 
                             __context__.SourceCodeLine = 257;
                             M = (ushort) ( (M - 1) ) ; 
                             __context__.SourceCodeLine = 258;
@@ -194,7 +194,7 @@ namespace UserModule_GALRONO
                             __context__.SourceCodeLine = 260;
                             // When the last queued entry has been sent, the head, index and
                             // counter all return to 0 and the next command starts again at slot 1.
-                            if ( Functions.TestForTrue  ( Functions.BoolToInt ( INDEX >= H ) )) 
+                            if ( Functions.TestForTrue  ( Functions.BoolToInt ( INDEX == H ) )) 
                                 { 
                                 __context__.SourceCodeLine = 262;
                                 SENDING = (ushort) ( 0 ) ; 
@@ -259,7 +259,7 @@ namespace UserModule_GALRONO
                 // This is the 1-based index of the FROM_MODULE$ input that fired.
                 X = (ushort) ( Functions.GetLastModifiedArrayIndex( __SignalEventArg__ ) ) ; 
                 __context__.SourceCodeLine = 295;
-                H = (ushort) ( (H + 1) ) ; 
+                H = (ushort) ( ((H % 128) + 1) ) ; 
                 __context__.SourceCodeLine = 296;
                 M = (ushort) ( (M + 1) ) ; 
                 __context__.SourceCodeLine = 297;
@@ -292,13 +292,16 @@ namespace UserModule_GALRONO
             
             
             __context__.SourceCodeLine = 308;
-            H = (ushort) ( (H + 1) ) ; 
+            // COMMAND$ holds only the most recent command, so only that one is queued again. It is
+            // then emptied, so a second release without a new command queues nothing.
+            if ( Functions.TestForTrue ( Functions.BoolToInt ( COMMAND__DOLLAR__ != "" ) ) )
+                {
+            H = (ushort) ( ((H % 128) + 1) ) ; 
             __context__.SourceCodeLine = 309;
             M = (ushort) ( (M + 1) ) ; 
             __context__.SourceCodeLine = 310;
-            // COMMAND$ holds only the most recent command, so only that one is queued again. It is
-            // then emptied, so a second release without a new command queues an empty entry.
             QUEUE__DOLLAR__ [ H]  .UpdateValue ( COMMAND__DOLLAR__  ) ; 
+                }
             __context__.SourceCodeLine = 311;
             COMMAND__DOLLAR__  .UpdateValue ( ""  ) ; 
             __context__.SourceCodeLine = 313;
@@ -706,9 +709,8 @@ public void TIMEOUTBUFF_CallbackFn( object stateInfo )
         _SplusNVRAM = new SplusNVRAM( this );
         
         COMMAND__DOLLAR__  = new CrestronString( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 255, this );
-        // There are 129 slots because index 0 is unused. Commands occupy slots 1..128. H is never
-        // limited in this class, so more than 128 commands before a flush would index past the
-        // array.
+        // There are 129 slots because index 0 is unused. Commands occupy slots 1..128, used as a
+        // ring: H and INDEX wrap from 128 back to 1, so up to 128 commands can wait to be sent.
         QUEUE__DOLLAR__ = new CrestronString[ 129 ];
         for( uint i = 0; i < 129; i++ )
             QUEUE__DOLLAR__[i] = new CrestronString( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 255, this );
