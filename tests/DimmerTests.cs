@@ -34,6 +34,20 @@ public class DimmerTests
     }
 
     [Fact]
+    public void EveryChangedChannelAndItsLastLevelAreSent()
+    {
+        Rig rig = Run();
+        rig.A(5, 32768);
+        rig.A(6, 16384);
+        rig.WaitFor(() => rig.Sent(0).Contains("04 07 06 00 70 01"), "the request of channel 6");
+        Assert.Equal(new[] { "09 09 05 00 70 51 80 00", "09 09 06 00 70 51 40 00", Request5, "04 07 06 00 70 01" }, rig.Sent(0));
+        rig.A(5, 256);
+        rig.WaitFor(() => rig.Sent(0).Contains("09 09 05 00 70 51 01 00"), "the level");
+        rig.A(5, 512);
+        rig.WaitFor(() => rig.Sent(0).Contains("09 09 05 00 70 51 02 00"), "the level changed while the clock ran");
+    }
+
+    [Fact]
     public void OnOffAndPollFrames()
     {
         Rig rig = Run();

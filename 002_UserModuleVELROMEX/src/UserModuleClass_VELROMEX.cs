@@ -25,6 +25,8 @@ namespace UserModule_VELROMEX
         ushort IADDR = 0;
         ushort CLOCK = 0;
         ushort [] FLAGDIM;
+        ushort [] SENDLEVEL;
+        ushort [] SENDREQ;
         SplusNVRAM _SplusNVRAM = null;
         
         private WaitFunction WAITREQFEEDBACK_Callback;
@@ -290,6 +292,8 @@ namespace UserModule_VELROMEX
             
             __context__.SourceCodeLine = 359;
             IARRAY = (ushort) ( Functions.GetLastModifiedArrayIndex( __infoObj__ ) ) ; 
+            SENDLEVEL [ IARRAY ] = (ushort) ( 1 ) ; 
+            SENDREQ [ IARRAY ] = (ushort) ( 1 ) ; 
             __context__.SourceCodeLine = 361;
             if ( Functions.TestForTrue  ( ( Functions.Not( CLOCK ))  ) ) 
                 {
@@ -313,6 +317,7 @@ namespace UserModule_VELROMEX
         }
         public void WAITCLOCKON_CallbackFn( object stateInfo )
         {
+            ushort CHORE = 0;
             try
             {
                 Wait __LocalWait__ = (Wait)stateInfo;
@@ -322,7 +327,12 @@ namespace UserModule_VELROMEX
                 __context__.SourceCodeLine = 365;
                 CLOCK = (ushort) ( 1 ) ; 
                 __context__.SourceCodeLine = 366;
-                COMMANDTYPE (  __context__ ,  (ushort) ( 1 ) ,  (ushort) ( IARRAY ) ,  (ushort) ( (LEVELIN[ IARRAY ] .UshortValue / 256) ) ) ; 
+                for ( CHORE = 1; CHORE <= 255; CHORE++ )
+                    if ( Functions.TestForTrue ( SENDLEVEL[ CHORE ] ) )
+                        {
+                        SENDLEVEL [ CHORE ] = (ushort) ( 0 ) ; 
+                        COMMANDTYPE (  __context__ ,  (ushort) ( 1 ) ,  (ushort) ( CHORE ) ,  (ushort) ( (LEVELIN[ CHORE ] .UshortValue / 256) ) ) ; 
+                        }
                 __context__.SourceCodeLine = 368;
                 CreateWait ( "WAITCLOCKOFF" , 10 , WAITCLOCKOFF_Callback ) ;
             }
@@ -332,6 +342,7 @@ namespace UserModule_VELROMEX
             
         public void WAITCLOCKOFF_CallbackFn( object stateInfo )
         {
+            ushort CHORE = 0;
             try
             {
                 Wait __LocalWait__ = (Wait)stateInfo;
@@ -340,6 +351,10 @@ namespace UserModule_VELROMEX
                 
                 __context__.SourceCodeLine = 370;
                 CLOCK = (ushort) ( 0 ) ; 
+                // A level that changed while CLOCK was set goes out on the next clock.
+                for ( CHORE = 1; CHORE <= 255; CHORE++ )
+                    if ( Functions.TestForTrue ( SENDLEVEL[ CHORE ] ) )
+                        CreateWait ( "WAITCLOCKON" , 10 , WAITCLOCKON_Callback ) ;
             }
             catch(Exception e) { ObjectCatchHandler(e); }
             finally { ObjectFinallyHandler( ); }
@@ -347,6 +362,7 @@ namespace UserModule_VELROMEX
             
         public void WAITREQ_CallbackFn( object stateInfo )
         {
+            ushort CHORE = 0;
             try
             {
                 Wait __LocalWait__ = (Wait)stateInfo;
@@ -354,7 +370,12 @@ namespace UserModule_VELROMEX
                 __LocalWait__.RemoveFromList();
                 
                 __context__.SourceCodeLine = 381;
-                COMMANDTYPE (  __context__ ,  (ushort) ( 11 ) ,  (ushort) ( IARRAY ) ,  (ushort) ( 0 ) ) ; 
+                for ( CHORE = 1; CHORE <= 255; CHORE++ )
+                    if ( Functions.TestForTrue ( SENDREQ[ CHORE ] ) )
+                        {
+                        SENDREQ [ CHORE ] = (ushort) ( 0 ) ; 
+                        COMMANDTYPE (  __context__ ,  (ushort) ( 11 ) ,  (ushort) ( CHORE ) ,  (ushort) ( 0 ) ) ; 
+                        }
                 __context__.SourceCodeLine = 383;
             }
             catch(Exception e) { ObjectCatchHandler(e); }
@@ -427,6 +448,8 @@ namespace UserModule_VELROMEX
             _SplusNVRAM = new SplusNVRAM( this );
             
             FLAGDIM  = new ushort[ 240 ];
+            SENDLEVEL  = new ushort[ 256 ];
+            SENDREQ  = new ushort[ 256 ];
             _SplusNVRAM.DIM  = new ushort[ 240 ];
             
             POLL = new Crestron.Logos.SplusObjects.DigitalInput( POLL__DigitalInput__, this );
