@@ -71,6 +71,19 @@ public class ThermostatTests
     }
 
     [Fact]
+    public void CentralizeKeepsItsZoneWhileAnotherZoneChanges()
+    {
+        Rig rig = Run();
+        rig.D(16, 1);
+        rig.D(976, 1);
+        Task centralize = rig.Module.DriveDigital(256, true);
+        rig.WaitFor(() => rig.Sent(0).Length == 1, "the setpoint frame");
+        rig.D(32, 1);
+        Assert.True(centralize.Wait(30000));
+        Assert.Equal(new[] { "02 09 10 00 C0 63 00 00", "09 09 10 00 D0 D1 00 00" }, rig.Sent(0));
+    }
+
+    [Fact]
     public void SetpointInRangeIsKeptInNvram()
     {
         Rig first = RunCentralized16();

@@ -782,6 +782,9 @@ object CENTRALIZE_OnChange_3 ( Object __EventInfo__ )
     try
     {
         SplusExecutionContext __context__ = SplusThreadStartCode(__locals__);
+        // The zone index is local here: the sends below wait, and other zones' events write the
+        // shared IARRAY meanwhile.
+        ushort IARRAY = 0;
         
         
         __context__.SourceCodeLine = 715;
