@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using UserModule_CLIMATE_ENGINE_FANCOIL_V2_01;
 using Xunit;
 
@@ -152,6 +153,17 @@ public class FanCoilTests
         Assert.False(On(rig, 2));
         rig.A(1, 193);
         Assert.Equal("010 1", Fans(rig));
+    }
+
+    [Fact]
+    public void ZoneOffDuringASpeedChangeLeavesEveryFanOff()
+    {
+        Rig rig = RunEnabled(1);
+        Task speed = rig.Module.DriveAnalog(1, 195);
+        rig.WaitForOutput("d 7 = 1");
+        rig.D(3, 1);
+        Assert.True(speed.Wait(30000));
+        Assert.Equal("000 0", Fans(rig));
     }
 
     [Fact]

@@ -90,6 +90,7 @@ namespace UserModule_CLIMATE_ENGINE_FANCOIL_V2_01
         ushort SELECTOR_ = 0;
         ushort FANMAN = 0;
         ushort FLAG = 0;
+        CCriticalSection AUXLOCK = new CCriticalSection();
         SplusNVRAM _SplusNVRAM = null;
         
         private void READTABLE ( SplusExecutionContext __context__ ) 
@@ -115,10 +116,12 @@ namespace UserModule_CLIMATE_ENGINE_FANCOIL_V2_01
         /// 4 fan 3 only, 5 all fans off, and 0 all fans off plus coil valve closed. Any other code
         /// changes no output. Outputs that must drop are always cleared before the chosen speed is
         /// raised, so two speed relays are never commanded on together. Each step waits 10 Delay
-        /// ticks, so a change takes about 0.3 s, or 0.4 s for code 0.
+        /// ticks, so a change takes about 0.3 s, or 0.4 s for code 0. Calls from the refresh loop
+        /// and from input handlers run one at a time, so their steps never interleave.
         /// </summary>
         private ushort AUXCOMMAND ( SplusExecutionContext __context__, ushort PAR1 ) 
             {
+            AUXLOCK.Enter();
             
             __context__.SourceCodeLine = 207;
             // This while(true)/break wrapper runs exactly once. It only acts as a switch on PAR1.
@@ -234,6 +237,7 @@ namespace UserModule_CLIMATE_ENGINE_FANCOIL_V2_01
             // automatic speed change while this call is still inside its delays.
             __context__.SourceCodeLine = 261;
             FLAG = (ushort) ( 0 ) ; 
+            AUXLOCK.Leave();
             return (ushort)( 0) ; 
             }
             
