@@ -128,6 +128,7 @@ namespace UserModule_ANALOG_MEMORY_V2_01
             try
             {
                 SplusExecutionContext __context__ = SplusThreadStartCode(__eInfo__);
+                ushort I = 0;
                 __context__.SourceCodeLine = 94;
                 I = (ushort) ( Functions.GetLastModifiedArrayIndex( __eInfo__ ) ) ; 
                 __context__.SourceCodeLine = 96;
@@ -163,6 +164,7 @@ namespace UserModule_ANALOG_MEMORY_V2_01
         try
         {
             SplusExecutionContext __context__ = SplusThreadStartCode(__eInfo__);
+            ushort I = 0;
             __context__.SourceCodeLine = 110;
             // BUSY stays high for the whole clearing loop. Only slots up to NUMINPUTS are cleared,
             // so higher slots keep whatever they hold.
