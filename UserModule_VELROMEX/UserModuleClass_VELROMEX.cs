@@ -56,25 +56,25 @@ namespace UserModule_VELROMEX
             if ( Functions.TestForTrue  ( ( (TYPE == 1 ) )) ) 
                 {
                 __context__.SourceCodeLine = 216;
-                COMANDO  .UpdateValue ( Functions.Chr (9) + Functions.Chr (9) + Functions.Chr ( (int)( (ushort)( ID ) ) ) + Functions.Chr (0) + Functions.Chr (112) + Functions.Chr (81) + Functions.Chr ( (int)( (ushort)( LEVEL ) ) ) + Functions.Chr (0) ) ; 
+                COMANDO  .UpdateValue ( Functions.Chr (9) + Functions.Chr (9) + Functions.Chr ( ID ) + Functions.Chr (0) + Functions.Chr (112) + Functions.Chr (81) + Functions.Chr ( LEVEL ) + Functions.Chr (0) ) ; 
                 }
             
             else if  ( Functions.TestForTrue  ( ( (TYPE == 2 ) )) ) 
                 {
                 __context__.SourceCodeLine = 220;
-                COMANDO  .UpdateValue ( Functions.Chr (9) + Functions.Chr (7) + Functions.Chr ( (int)( (ushort)( ID ) ) ) + Functions.Chr (0) + Functions.Chr (112) + Functions.Chr (65) ) ; 
+                COMANDO  .UpdateValue ( Functions.Chr (9) + Functions.Chr (7) + Functions.Chr ( ID ) + Functions.Chr (0) + Functions.Chr (112) + Functions.Chr (65) ) ; 
                 }
             
             else if  ( Functions.TestForTrue  ( ( (TYPE == 3 ) )) ) 
                 {
                 __context__.SourceCodeLine = 225;
-                COMANDO  .UpdateValue ( Functions.Chr (9) + Functions.Chr (7) + Functions.Chr ( (int)( (ushort)( ID ) ) ) + Functions.Chr (0) + Functions.Chr (112) + Functions.Chr (193) ) ; 
+                COMANDO  .UpdateValue ( Functions.Chr (9) + Functions.Chr (7) + Functions.Chr ( ID ) + Functions.Chr (0) + Functions.Chr (112) + Functions.Chr (193) ) ; 
                 }
             
             else if  ( Functions.TestForTrue  ( ( (TYPE == 11 ) )) ) 
                 {
                 __context__.SourceCodeLine = 230;
-                COMANDO  .UpdateValue ( Functions.Chr (4) + Functions.Chr (7) + Functions.Chr ( (int)( (ushort)( ID ) ) ) + Functions.Chr (0) + Functions.Chr (112) + Functions.Chr (1) ) ; 
+                COMANDO  .UpdateValue ( Functions.Chr (4) + Functions.Chr (7) + Functions.Chr ( ID ) + Functions.Chr (0) + Functions.Chr (112) + Functions.Chr (1) ) ; 
                 }
             
             else if  ( Functions.TestForTrue  ( ( (TYPE == 12 ) )) ) 
@@ -96,7 +96,7 @@ namespace UserModule_VELROMEX
         
         public override object FunctionMain (  object __obj__ ) 
             { 
-            ushort CHORE = 0;
+            ushort CHANNEL = 0;
             
             try
             {
@@ -116,12 +116,12 @@ namespace UserModule_VELROMEX
                 ushort __FN_FORSTART_VAL__1 = (ushort) ( 1 ) ;
                 ushort __FN_FOREND_VAL__1 = (ushort)( 239 ); 
                 int __FN_FORSTEP_VAL__1 = (int)1; 
-                for ( CHORE  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (CHORE  >= __FN_FORSTART_VAL__1) && (CHORE  <= __FN_FOREND_VAL__1) ) : ( (CHORE  <= __FN_FORSTART_VAL__1) && (CHORE  >= __FN_FOREND_VAL__1) ) ; CHORE  += (ushort)__FN_FORSTEP_VAL__1) 
+                for ( CHANNEL  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (CHANNEL  >= __FN_FORSTART_VAL__1) && (CHANNEL  <= __FN_FOREND_VAL__1) ) : ( (CHANNEL  <= __FN_FORSTART_VAL__1) && (CHANNEL  >= __FN_FOREND_VAL__1) ) ; CHANNEL  += (ushort)__FN_FORSTEP_VAL__1) 
                     { 
                     __context__.SourceCodeLine = 258;
-                    FLAGDIM [ (int)( CHORE ) ] = (ushort) ( 1 ) ; 
+                    FLAGDIM [ (int)( CHANNEL ) ] = (ushort) ( 1 ) ; 
                     __context__.SourceCodeLine = 259;
-                    if ( Functions.TestForTrue  ( ( _SplusNVRAM.DIM[ CHORE ])  ) ) 
+                    if ( Functions.TestForTrue  ( ( _SplusNVRAM.DIM[ CHANNEL ])  ) ) 
                         {
                         __context__.SourceCodeLine = 261;
                         } 
@@ -317,7 +317,7 @@ namespace UserModule_VELROMEX
         }
         public void WAITCLOCKON_CallbackFn( object stateInfo )
         {
-            ushort CHORE = 0;
+            ushort CHANNEL = 0;
             try
             {
                 Wait __LocalWait__ = (Wait)stateInfo;
@@ -327,11 +327,11 @@ namespace UserModule_VELROMEX
                 __context__.SourceCodeLine = 365;
                 CLOCK = (ushort) ( 1 ) ; 
                 __context__.SourceCodeLine = 366;
-                for ( CHORE = 1; CHORE <= 255; CHORE++ )
-                    if ( Functions.TestForTrue ( SENDLEVEL[ CHORE ] ) )
+                for ( CHANNEL = 1; CHANNEL <= 255; CHANNEL++ )
+                    if ( Functions.TestForTrue ( SENDLEVEL[ CHANNEL ] ) )
                         {
-                        SENDLEVEL [ CHORE ] = (ushort) ( 0 ) ; 
-                        COMMANDTYPE (  __context__ ,  (ushort) ( 1 ) ,  (ushort) ( CHORE ) ,  (ushort) ( (LEVELIN[ CHORE ] .UshortValue / 256) ) ) ; 
+                        SENDLEVEL [ CHANNEL ] = (ushort) ( 0 ) ; 
+                        COMMANDTYPE (  __context__ ,  (ushort) ( 1 ) ,  (ushort) ( CHANNEL ) ,  (ushort) ( (LEVELIN[ CHANNEL ] .UshortValue / 256) ) ) ; 
                         }
                 __context__.SourceCodeLine = 368;
                 CreateWait ( "WAITCLOCKOFF" , 10 , WAITCLOCKOFF_Callback ) ;
@@ -342,7 +342,7 @@ namespace UserModule_VELROMEX
             
         public void WAITCLOCKOFF_CallbackFn( object stateInfo )
         {
-            ushort CHORE = 0;
+            ushort CHANNEL = 0;
             try
             {
                 Wait __LocalWait__ = (Wait)stateInfo;
@@ -352,8 +352,8 @@ namespace UserModule_VELROMEX
                 __context__.SourceCodeLine = 370;
                 CLOCK = (ushort) ( 0 ) ; 
                 // A level that changed while CLOCK was set goes out on the next clock.
-                for ( CHORE = 1; CHORE <= 255; CHORE++ )
-                    if ( Functions.TestForTrue ( SENDLEVEL[ CHORE ] ) )
+                for ( CHANNEL = 1; CHANNEL <= 255; CHANNEL++ )
+                    if ( Functions.TestForTrue ( SENDLEVEL[ CHANNEL ] ) )
                         CreateWait ( "WAITCLOCKON" , 10 , WAITCLOCKON_Callback ) ;
             }
             catch(Exception e) { ObjectCatchHandler(e); }
@@ -362,7 +362,7 @@ namespace UserModule_VELROMEX
             
         public void WAITREQ_CallbackFn( object stateInfo )
         {
-            ushort CHORE = 0;
+            ushort CHANNEL = 0;
             try
             {
                 Wait __LocalWait__ = (Wait)stateInfo;
@@ -370,11 +370,11 @@ namespace UserModule_VELROMEX
                 __LocalWait__.RemoveFromList();
                 
                 __context__.SourceCodeLine = 381;
-                for ( CHORE = 1; CHORE <= 255; CHORE++ )
-                    if ( Functions.TestForTrue ( SENDREQ[ CHORE ] ) )
+                for ( CHANNEL = 1; CHANNEL <= 255; CHANNEL++ )
+                    if ( Functions.TestForTrue ( SENDREQ[ CHANNEL ] ) )
                         {
-                        SENDREQ [ CHORE ] = (ushort) ( 0 ) ; 
-                        COMMANDTYPE (  __context__ ,  (ushort) ( 11 ) ,  (ushort) ( CHORE ) ,  (ushort) ( 0 ) ) ; 
+                        SENDREQ [ CHANNEL ] = (ushort) ( 0 ) ; 
+                        COMMANDTYPE (  __context__ ,  (ushort) ( 11 ) ,  (ushort) ( CHANNEL ) ,  (ushort) ( 0 ) ) ; 
                         }
                 __context__.SourceCodeLine = 383;
             }
