@@ -59,7 +59,7 @@ namespace UserModule_GALRONO
         /// </summary>
         private CrestronString CSUMFUNC( SplusExecutionContext __context__, CrestronString FRAMEIN__DOLLAR__ ) 
             { 
-            ushort LACK = 0;
+            ushort I = 0;
             ushort LENGTHOFFRAME = 0;
             ushort CSUM = 0;
             
@@ -77,10 +77,10 @@ namespace UserModule_GALRONO
             int __FN_FORSTEP_VAL__1 = (int)( 1 ) ; 
             // The 1-based loop matches S+ string byte indexing. Position 1 is the only one that is
             // shifted.
-            for ( LACK  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (LACK  >= __FN_FORSTART_VAL__1) && (LACK  <= __FN_FOREND_VAL__1) ) : ( (LACK  <= __FN_FORSTART_VAL__1) && (LACK  >= __FN_FOREND_VAL__1) ) ; LACK  += (ushort)__FN_FORSTEP_VAL__1) 
+            for ( I  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (I  >= __FN_FORSTART_VAL__1) && (I  <= __FN_FOREND_VAL__1) ) : ( (I  <= __FN_FORSTART_VAL__1) && (I  >= __FN_FOREND_VAL__1) ) ; I  += (ushort)__FN_FORSTEP_VAL__1) 
                 { 
                 __context__.SourceCodeLine = 185;
-                if ( Functions.TestForTrue  ( Functions.BoolToInt ( LACK == 1 ) )) 
+                if ( Functions.TestForTrue  ( Functions.BoolToInt ( I == 1 ) )) 
                     { 
                     __context__.SourceCodeLine = 187;
                     // The checksum keeps only the low byte of each complemented value, so it wraps
@@ -93,9 +93,9 @@ namespace UserModule_GALRONO
                 else 
                     { 
                     __context__.SourceCodeLine = 192;
-                    CSUM = (ushort) ( CSUM + Functions.Low( Functions.OnesComplement( Byte( FRAMEIN__DOLLAR__ , (int)( LACK ) ) ) ) ) ; 
+                    CSUM = (ushort) ( CSUM + Functions.Low( Functions.OnesComplement( Byte( FRAMEIN__DOLLAR__ , (int)( I ) ) ) ) ) ; 
                     __context__.SourceCodeLine = 193;
-                    OUTPUT__DOLLAR__  .UpdateValue ( OUTPUT__DOLLAR__ + Functions.Chr( (int) ( Functions.OnesComplement( Byte( FRAMEIN__DOLLAR__ , (int)( LACK ) ) ) ) ) ) ; 
+                    OUTPUT__DOLLAR__  .UpdateValue ( OUTPUT__DOLLAR__ + Functions.Chr( (int) ( Functions.OnesComplement( Byte( FRAMEIN__DOLLAR__ , (int)( I ) ) ) ) ) ) ; 
                     }
                 
                 __context__.SourceCodeLine = 196;
@@ -288,7 +288,7 @@ namespace UserModule_GALRONO
         try
         {
             SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
-            ushort LACK = 0;
+            ushort I = 0;
             
             
             __context__.SourceCodeLine = 308;
@@ -314,7 +314,7 @@ namespace UserModule_GALRONO
             int __FN_FORSTEP_VAL__1 = (int)( 1 ) ; 
             // RTS is pulsed at most 10 times, 250 ms each with a 250 ms gap. The loop stops early
             // as soon as CTS is high again.
-            for ( LACK  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (LACK  >= __FN_FORSTART_VAL__1) && (LACK  <= __FN_FOREND_VAL__1) ) : ( (LACK  <= __FN_FORSTART_VAL__1) && (LACK  >= __FN_FOREND_VAL__1) ) ; LACK  += (ushort)__FN_FORSTEP_VAL__1) 
+            for ( I  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (I  >= __FN_FORSTART_VAL__1) && (I  <= __FN_FOREND_VAL__1) ) : ( (I  <= __FN_FORSTART_VAL__1) && (I  >= __FN_FOREND_VAL__1) ) ; I  += (ushort)__FN_FORSTEP_VAL__1) 
                 { 
                 __context__.SourceCodeLine = 323;
                 Functions.Pulse ( 25, RTS ) ; 
@@ -373,7 +373,7 @@ object RX__DOLLAR___OnChange_3 ( Object __EventInfo__ )
     try
     {
         SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
-        ushort LACK = 0;
+        ushort I = 0;
         ushort CSUMCHECK = 0;
         ushort ACK = 0;
         ushort CSUMX = 0;
@@ -426,12 +426,12 @@ object RX__DOLLAR___OnChange_3 ( Object __EventInfo__ )
                     ushort __FN_FORSTART_VAL__1 = (ushort) ( 1 ) ;
                     ushort __FN_FOREND_VAL__1 = (ushort) ( (LENGTH - 2) ) ; 
                     int __FN_FORSTEP_VAL__1 = (int)( 1 ) ; 
-                    for ( LACK  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (LACK  >= __FN_FORSTART_VAL__1) && (LACK  <= __FN_FOREND_VAL__1) ) : ( (LACK  <= __FN_FORSTART_VAL__1) && (LACK  >= __FN_FOREND_VAL__1) ) ; LACK  += (ushort)__FN_FORSTEP_VAL__1) 
+                    for ( I  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (I  >= __FN_FORSTART_VAL__1) && (I  <= __FN_FOREND_VAL__1) ) : ( (I  <= __FN_FORSTART_VAL__1) && (I  >= __FN_FOREND_VAL__1) ) ; I  += (ushort)__FN_FORSTEP_VAL__1) 
                         { 
                         __context__.SourceCodeLine = 375;
                         // The checksum covers the raw bytes 1 to LENGTH-2. The last two bytes
                         // carry it, high byte first.
-                        CSUMCHECK = (ushort) ( (CSUMCHECK + Byte( LFrame__DOLLAR__ , (int)( LACK ) )) ) ; 
+                        CSUMCHECK = (ushort) ( (CSUMCHECK + Byte( LFrame__DOLLAR__ , (int)( I ) )) ) ; 
                         __context__.SourceCodeLine = 383;
                         if ( Functions.TestForTrue  ( Functions.BoolToInt ( LENGTH > 32 ) )) 
                             { 
@@ -469,14 +469,14 @@ object RX__DOLLAR___OnChange_3 ( Object __EventInfo__ )
                         // Module 1 takes two payload bytes. Their positions depend on whether the
                         // frame is 8 or 10 bytes long. Other lengths are matched but produce no
                         // output.
-                        LACK = (ushort) ( LENGTH ) ; 
-                        if ( Functions.TestForTrue  ( Functions.BoolToInt ( LACK == 8 ) )) 
+                        I = (ushort) ( LENGTH ) ; 
+                        if ( Functions.TestForTrue  ( Functions.BoolToInt ( I == 8 ) )) 
                             {
                             __context__.SourceCodeLine = 410;
                             TO_MODULE__DOLLAR__ [ MODULE1  .Value]  .UpdateValue ( Functions.Chr( (int) ( LENGTH ) ) + Functions.Chr( (int) ( Functions.OnesComplement( Byte( LFrame__DOLLAR__ , (int)( 3 ) ) ) ) ) + Functions.Chr( (int) ( Functions.OnesComplement( Byte( LFrame__DOLLAR__ , (int)( 6 ) ) ) ) )  ) ; 
                             } 
                         
-                        else if ( Functions.TestForTrue  ( Functions.BoolToInt ( LACK == 10 ) )) 
+                        else if ( Functions.TestForTrue  ( Functions.BoolToInt ( I == 10 ) )) 
                             { 
                             __context__.SourceCodeLine = 415;
                             TO_MODULE__DOLLAR__ [ MODULE1  .Value]  .UpdateValue ( Functions.Chr( (int) ( LENGTH ) ) + Functions.Chr( (int) ( Functions.OnesComplement( Byte( LFrame__DOLLAR__ , (int)( 4 ) ) ) ) ) + Functions.Chr( (int) ( Functions.OnesComplement( Byte( LFrame__DOLLAR__ , (int)( 7 ) ) ) ) )  ) ; 
