@@ -95,8 +95,8 @@ namespace UserModule_BRIBELIA_GARNETO_THERMO_FULL_ADDRESS_V2_01
                     POLLING = (ushort) ( 1 ) ; 
                     __context__.SourceCodeLine = 357;
                     ushort __FN_FORSTART_VAL__1 = (ushort) ( 16 ) ;
-                    ushort __FN_FOREND_VAL__1 = (ushort)(ushort)(240); 
-                    ushort __FN_FORSTEP_VAL__1 = (ushort)(ushort)(16); 
+                    ushort __FN_FOREND_VAL__1 = (ushort)(240); 
+                    ushort __FN_FORSTEP_VAL__1 = (ushort)(16); 
                     // Generated range loop over addresses 16, 32, … 240. With a positive step, the
                     // guard reduces to 16 <= S <= 240. After S reaches 240, the next increment
                     // gives 256 and the loop ends.
@@ -328,8 +328,8 @@ namespace UserModule_BRIBELIA_GARNETO_THERMO_FULL_ADDRESS_V2_01
                     // s.
                     __context__.SourceCodeLine = 484;
                     ushort __FN_FORSTART_VAL__2 = (ushort) ( 16 ) ;
-                    ushort __FN_FOREND_VAL__2 = (ushort)(ushort)(240); 
-                    ushort __FN_FORSTEP_VAL__2 = (ushort)(ushort)(16); 
+                    ushort __FN_FOREND_VAL__2 = (ushort)(240); 
+                    ushort __FN_FORSTEP_VAL__2 = (ushort)(16); 
                     for ( S  = __FN_FORSTART_VAL__2 ; (__FN_FORSTEP_VAL__2 > 0)  ? ( (S  >= __FN_FORSTART_VAL__2) && (S  <= __FN_FOREND_VAL__2) ) : ( (S  <= __FN_FORSTART_VAL__2) && (S  >= __FN_FOREND_VAL__2) ) ; S  += (ushort)__FN_FORSTEP_VAL__2) 
                         { 
                         __context__.SourceCodeLine = 486;
@@ -355,8 +355,8 @@ namespace UserModule_BRIBELIA_GARNETO_THERMO_FULL_ADDRESS_V2_01
                     // low.
                     __context__.SourceCodeLine = 497;
                     ushort __FN_FORSTART_VAL__3 = (ushort) ( 16 ) ;
-                    ushort __FN_FOREND_VAL__3 = (ushort)(ushort)(240); 
-                    ushort __FN_FORSTEP_VAL__3 = (ushort)(ushort)(16); 
+                    ushort __FN_FOREND_VAL__3 = (ushort)(240); 
+                    ushort __FN_FORSTEP_VAL__3 = (ushort)(16); 
                     for ( S  = __FN_FORSTART_VAL__3 ; (__FN_FORSTEP_VAL__3 > 0)  ? ( (S  >= __FN_FORSTART_VAL__3) && (S  <= __FN_FOREND_VAL__3) ) : ( (S  <= __FN_FORSTART_VAL__3) && (S  >= __FN_FOREND_VAL__3) ) ; S  += (ushort)__FN_FORSTEP_VAL__3) 
                         { 
                         __context__.SourceCodeLine = 499;
@@ -432,8 +432,8 @@ namespace UserModule_BRIBELIA_GARNETO_THERMO_FULL_ADDRESS_V2_01
                         NUMSYNC = (ushort) ( 0 ) ; 
                         __context__.SourceCodeLine = 535;
                         ushort __FN_FORSTART_VAL__4 = (ushort) ( 16 ) ;
-                        ushort __FN_FOREND_VAL__4 = (ushort)(ushort)(240); 
-                        ushort __FN_FORSTEP_VAL__4 = (ushort)(ushort)(16); 
+                        ushort __FN_FOREND_VAL__4 = (ushort)(240); 
+                        ushort __FN_FORSTEP_VAL__4 = (ushort)(16); 
                         for ( S  = __FN_FORSTART_VAL__4 ; (__FN_FORSTEP_VAL__4 > 0)  ? ( (S  >= __FN_FORSTART_VAL__4) && (S  <= __FN_FOREND_VAL__4) ) : ( (S  <= __FN_FORSTART_VAL__4) && (S  >= __FN_FOREND_VAL__4) ) ; S  += (ushort)__FN_FORSTEP_VAL__4) 
                             { 
                             __context__.SourceCodeLine = 537;
@@ -517,10 +517,10 @@ namespace UserModule_BRIBELIA_GARNETO_THERMO_FULL_ADDRESS_V2_01
         object RX__DOLLAR___OnChange_0 ( Object __EventInfo__ )
         
             {
-            SignalEventArgs __locals__ = (SignalEventArgs)__EventInfo__;
+            SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
             try
             {
-                SplusExecutionContext __context__ = SplusThreadStartCode(__locals__);
+                SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 ushort COMIDX = 0;
                 ushort ADDR = 0;
                 ushort SUBC = 0;
@@ -690,7 +690,7 @@ namespace UserModule_BRIBELIA_GARNETO_THERMO_FULL_ADDRESS_V2_01
                 
             }
             catch(Exception e) { ObjectCatchHandler(e); }
-            finally { ObjectFinallyHandler(__locals__); }
+            finally { ObjectFinallyHandler(__SignalEventArg__); }
             return this;
             
         }
@@ -703,16 +703,16 @@ namespace UserModule_BRIBELIA_GARNETO_THERMO_FULL_ADDRESS_V2_01
     object SETPOINT_OnChange_1 ( Object __EventInfo__ )
     
         {
-        SignalEventArgs __locals__ = (SignalEventArgs)__EventInfo__;
+        SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
         try
         {
-            SplusExecutionContext __context__ = SplusThreadStartCode(__locals__);
+            SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
             
             
             __context__.SourceCodeLine = 689;
             // IARRAY is a shared field that several handlers write. Each handler reads it right
             // after setting it, so its own index is used within the same run.
-            IARRAY = (ushort) ( Functions.GetLastModifiedArrayIndex( __locals__ ) ) ; 
+            IARRAY = (ushort) ( Functions.GetLastModifiedArrayIndex( __SignalEventArg__ ) ) ; 
             __context__.SourceCodeLine = 690;
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.TestForTrue( ENABLE[ IARRAY ].Value ) && Functions.TestForTrue( CENTRALIZE[ IARRAY ].Value ) && ( SETPOINT[ IARRAY ].UshortValue >= 160 ) && ( SETPOINT[ IARRAY ].UshortValue <= 320 ) ))  ) ) 
                 { 
@@ -741,7 +741,7 @@ namespace UserModule_BRIBELIA_GARNETO_THERMO_FULL_ADDRESS_V2_01
             
         }
         catch(Exception e) { ObjectCatchHandler(e); }
-        finally { ObjectFinallyHandler(__locals__); }
+        finally { ObjectFinallyHandler(__SignalEventArg__); }
         return this;
         
     }
@@ -752,21 +752,21 @@ namespace UserModule_BRIBELIA_GARNETO_THERMO_FULL_ADDRESS_V2_01
 object ENABLE_OnChange_2 ( Object __EventInfo__ )
 
     {
-    SignalEventArgs __locals__ = (SignalEventArgs)__EventInfo__;
+    SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
     try
     {
-        SplusExecutionContext __context__ = SplusThreadStartCode(__locals__);
+        SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
         
         
         __context__.SourceCodeLine = 709;
-        IARRAY = (ushort) ( Functions.GetLastModifiedArrayIndex( __locals__ ) ) ; 
+        IARRAY = (ushort) ( Functions.GetLastModifiedArrayIndex( __SignalEventArg__ ) ) ; 
         __context__.SourceCodeLine = 710;
         ENABLE_FB [ IARRAY]. Value = (int) ( (ushort)ENABLE[ IARRAY ].Value ) ; 
         
         
     }
     catch(Exception e) { ObjectCatchHandler(e); }
-    finally { ObjectFinallyHandler(__locals__); }
+    finally { ObjectFinallyHandler(__SignalEventArg__); }
     return this;
     
 }
@@ -778,17 +778,17 @@ object ENABLE_OnChange_2 ( Object __EventInfo__ )
 object CENTRALIZE_OnChange_3 ( Object __EventInfo__ )
 
     {
-    SignalEventArgs __locals__ = (SignalEventArgs)__EventInfo__;
+    SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
     try
     {
-        SplusExecutionContext __context__ = SplusThreadStartCode(__locals__);
+        SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
         // The zone index is local here: the sends below wait, and other zones' events write the
         // shared IARRAY meanwhile.
         ushort IARRAY = 0;
         
         
         __context__.SourceCodeLine = 715;
-        IARRAY = (ushort) ( Functions.GetLastModifiedArrayIndex( __locals__ ) ) ; 
+        IARRAY = (ushort) ( Functions.GetLastModifiedArrayIndex( __SignalEventArg__ ) ) ; 
         __context__.SourceCodeLine = 716;
         CENTRALIZE_FB [ IARRAY]. Value = (int) ( (ushort)CENTRALIZE[ IARRAY ].Value ) ; 
         __context__.SourceCodeLine = 717;
@@ -811,7 +811,7 @@ object CENTRALIZE_OnChange_3 ( Object __EventInfo__ )
         
     }
     catch(Exception e) { ObjectCatchHandler(e); }
-    finally { ObjectFinallyHandler(__locals__); }
+    finally { ObjectFinallyHandler(__SignalEventArg__); }
     return this;
     
 }
@@ -823,14 +823,14 @@ object CENTRALIZE_OnChange_3 ( Object __EventInfo__ )
 object EV_ON_OnPush_4 ( Object __EventInfo__ )
 
     {
-    SignalEventArgs __locals__ = (SignalEventArgs)__EventInfo__;
+    SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
     try
     {
-        SplusExecutionContext __context__ = SplusThreadStartCode(__locals__);
+        SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
         
         
         __context__.SourceCodeLine = 730;
-        IARRAY = (ushort) ( Functions.GetLastModifiedArrayIndex( __locals__ ) ) ; 
+        IARRAY = (ushort) ( Functions.GetLastModifiedArrayIndex( __SignalEventArg__ ) ) ; 
         __context__.SourceCodeLine = 731;
         if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.TestForTrue( ENABLE[ IARRAY ].Value ) && Functions.TestForTrue( CENTRALIZE[ IARRAY ].Value ) ))  ) ) 
             { 
@@ -842,7 +842,7 @@ object EV_ON_OnPush_4 ( Object __EventInfo__ )
         
     }
     catch(Exception e) { ObjectCatchHandler(e); }
-    finally { ObjectFinallyHandler(__locals__); }
+    finally { ObjectFinallyHandler(__SignalEventArg__); }
     return this;
     
 }
@@ -850,14 +850,14 @@ object EV_ON_OnPush_4 ( Object __EventInfo__ )
 object EV_OFF_OnPush_5 ( Object __EventInfo__ )
 
     {
-    SignalEventArgs __locals__ = (SignalEventArgs)__EventInfo__;
+    SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
     try
     {
-        SplusExecutionContext __context__ = SplusThreadStartCode(__locals__);
+        SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
         
         
         __context__.SourceCodeLine = 739;
-        IARRAY = (ushort) ( Functions.GetLastModifiedArrayIndex( __locals__ ) ) ; 
+        IARRAY = (ushort) ( Functions.GetLastModifiedArrayIndex( __SignalEventArg__ ) ) ; 
         __context__.SourceCodeLine = 740;
         if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.TestForTrue( ENABLE[ IARRAY ].Value ) && Functions.TestForTrue( CENTRALIZE[ IARRAY ].Value ) ))  ) ) 
             { 
@@ -869,7 +869,7 @@ object EV_OFF_OnPush_5 ( Object __EventInfo__ )
         
     }
     catch(Exception e) { ObjectCatchHandler(e); }
-    finally { ObjectFinallyHandler(__locals__); }
+    finally { ObjectFinallyHandler(__SignalEventArg__); }
     return this;
     
 }
@@ -880,10 +880,10 @@ object EV_OFF_OnPush_5 ( Object __EventInfo__ )
 object POLL_OnPush_6 ( Object __EventInfo__ )
 
     {
-    SignalEventArgs __locals__ = (SignalEventArgs)__EventInfo__;
+    SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
     try
     {
-        SplusExecutionContext __context__ = SplusThreadStartCode(__locals__);
+        SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
         
         
         __context__.SourceCodeLine = 748;
@@ -892,7 +892,7 @@ object POLL_OnPush_6 ( Object __EventInfo__ )
         
     }
     catch(Exception e) { ObjectCatchHandler(e); }
-    finally { ObjectFinallyHandler(__locals__); }
+    finally { ObjectFinallyHandler(__SignalEventArg__); }
     return this;
     
 }
@@ -905,14 +905,14 @@ object POLL_OnPush_6 ( Object __EventInfo__ )
 object MODE_HEAT_OnPush_7 ( Object __EventInfo__ )
 
     {
-    SignalEventArgs __locals__ = (SignalEventArgs)__EventInfo__;
+    SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
     try
     {
-        SplusExecutionContext __context__ = SplusThreadStartCode(__locals__);
+        SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
         
         
         __context__.SourceCodeLine = 753;
-        IARRAY = (ushort) ( Functions.GetLastModifiedArrayIndex( __locals__ ) ) ; 
+        IARRAY = (ushort) ( Functions.GetLastModifiedArrayIndex( __SignalEventArg__ ) ) ; 
         __context__.SourceCodeLine = 754;
         if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.TestForTrue( ENABLE[ IARRAY ].Value ) && Functions.TestForTrue( CENTRALIZE[ IARRAY ].Value ) ))  ) ) 
             { 
@@ -924,7 +924,7 @@ object MODE_HEAT_OnPush_7 ( Object __EventInfo__ )
         
     }
     catch(Exception e) { ObjectCatchHandler(e); }
-    finally { ObjectFinallyHandler(__locals__); }
+    finally { ObjectFinallyHandler(__SignalEventArg__); }
     return this;
     
 }
@@ -936,14 +936,14 @@ object MODE_HEAT_OnPush_7 ( Object __EventInfo__ )
 object MODE_COOL_OnPush_8 ( Object __EventInfo__ )
 
     {
-    SignalEventArgs __locals__ = (SignalEventArgs)__EventInfo__;
+    SignalEventArgs __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
     try
     {
-        SplusExecutionContext __context__ = SplusThreadStartCode(__locals__);
+        SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
         
         
         __context__.SourceCodeLine = 762;
-        IARRAY = (ushort) ( Functions.GetLastModifiedArrayIndex( __locals__ ) ) ; 
+        IARRAY = (ushort) ( Functions.GetLastModifiedArrayIndex( __SignalEventArg__ ) ) ; 
         __context__.SourceCodeLine = 763;
         if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.TestForTrue( ENABLE[ IARRAY ].Value ) && Functions.TestForTrue( CENTRALIZE[ IARRAY ].Value ) ))  ) ) 
             { 
@@ -955,7 +955,7 @@ object MODE_COOL_OnPush_8 ( Object __EventInfo__ )
         
     }
     catch(Exception e) { ObjectCatchHandler(e); }
-    finally { ObjectFinallyHandler(__locals__); }
+    finally { ObjectFinallyHandler(__SignalEventArg__); }
     return this;
     
 }
