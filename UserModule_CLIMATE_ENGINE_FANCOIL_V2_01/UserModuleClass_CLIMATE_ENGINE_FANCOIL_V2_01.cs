@@ -119,16 +119,16 @@ namespace UserModule_CLIMATE_ENGINE_FANCOIL_V2_01
         /// ticks, so a change takes about 0.3 s, or 0.4 s for code 0. Calls from the refresh loop
         /// and from input handlers run one at a time, so their steps never interleave.
         /// </summary>
-        private ushort AUXCOMMAND ( SplusExecutionContext __context__, ushort PAR1 ) 
+        private ushort AUXCOMMAND ( SplusExecutionContext __context__, ushort CODE ) 
             {
             AUXLOCK.Enter();
             
             __context__.SourceCodeLine = 207;
-            // This while(true)/break wrapper runs exactly once. It only acts as a switch on PAR1.
+            // This while(true)/break wrapper runs exactly once. It only acts as a switch on CODE.
             while ( true )
                 {
-                ushort __FN_FORSTART_VAL__1 = (ushort) ( PAR1 );
-                if ( (__FN_FORSTART_VAL__1 == 2) ) 
+                ushort __SPLS_TMPVAR__SWTCH_1__ = (ushort) ( CODE );
+                if ( (__SPLS_TMPVAR__SWTCH_1__ == 2) ) 
                     {
                     __context__.SourceCodeLine = 211;
                     Functions.Delay (  (int) ( 10 ) ) ; 
@@ -146,7 +146,7 @@ namespace UserModule_CLIMATE_ENGINE_FANCOIL_V2_01
                     
                 else 
                     {
-                    if ( (__FN_FORSTART_VAL__1 == 3) ) 
+                    if ( (__SPLS_TMPVAR__SWTCH_1__ == 3) ) 
                         {
                         __context__.SourceCodeLine = 221;
                         Functions.Delay (  (int) ( 10 ) ) ; 
@@ -164,7 +164,7 @@ namespace UserModule_CLIMATE_ENGINE_FANCOIL_V2_01
                         
                     else 
                         {
-                        if ( (__FN_FORSTART_VAL__1 == 4) ) 
+                        if ( (__SPLS_TMPVAR__SWTCH_1__ == 4) ) 
                             {
                             __context__.SourceCodeLine = 231;
                             Functions.Delay (  (int) ( 10 ) ) ; 
@@ -182,7 +182,7 @@ namespace UserModule_CLIMATE_ENGINE_FANCOIL_V2_01
                             
                         else 
                             {
-                            if ( (__FN_FORSTART_VAL__1 == 5) ) 
+                            if ( (__SPLS_TMPVAR__SWTCH_1__ == 5) ) 
                                 {
                                 __context__.SourceCodeLine = 241;
                                 Functions.Delay (  (int) ( 10 ) ) ; 
@@ -200,7 +200,7 @@ namespace UserModule_CLIMATE_ENGINE_FANCOIL_V2_01
                                 
                             else 
                                 {
-                                if ( (__FN_FORSTART_VAL__1 == 0) ) 
+                                if ( (__SPLS_TMPVAR__SWTCH_1__ == 0) ) 
                                     {
                                     __context__.SourceCodeLine = 251;
                                     Functions.Delay (  (int) ( 10 ) ) ; 
@@ -451,8 +451,8 @@ namespace UserModule_CLIMATE_ENGINE_FANCOIL_V2_01
                 // FANMAN.
                 while ( true )
                     {
-                    ushort __FN_FORSTART_VAL__2 = (ushort) ( FANMAN );
-                    if ( (__FN_FORSTART_VAL__2 == 3) ) 
+                    ushort __SPLS_TMPVAR__SWTCH_2__ = (ushort) ( FANMAN );
+                    if ( (__SPLS_TMPVAR__SWTCH_2__ == 3) ) 
                         {
                         __context__.SourceCodeLine = 371;
                         AUXCOMMAND (  __context__ , (ushort)( 4 )) ; 
@@ -460,7 +460,7 @@ namespace UserModule_CLIMATE_ENGINE_FANCOIL_V2_01
                         
                     else 
                         {
-                        if ( (__FN_FORSTART_VAL__2 == 2) ) 
+                        if ( (__SPLS_TMPVAR__SWTCH_2__ == 2) ) 
                             {
                             __context__.SourceCodeLine = 376;
                             AUXCOMMAND (  __context__ , (ushort)( 3 )) ; 
@@ -468,7 +468,7 @@ namespace UserModule_CLIMATE_ENGINE_FANCOIL_V2_01
                             
                         else 
                             {
-                            if ( (__FN_FORSTART_VAL__2 == 1) ) 
+                            if ( (__SPLS_TMPVAR__SWTCH_2__ == 1) ) 
                                 {
                                 __context__.SourceCodeLine = 381;
                                 AUXCOMMAND (  __context__ , (ushort)( 2 )) ; 
