@@ -46,8 +46,8 @@ namespace UserModule_BRIBELIA_GARNETO_SHUTTER_FULL_ADDRESS_V2_01
         
         ushort COMMANDTYPE ( SplusExecutionContext __context__, ushort TYPE , ushort ID )
         { 
-            CrestronString nSTR;
-            				nSTR  = new CrestronString( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 255, this );
+            CrestronString CMD;
+            				CMD  = new CrestronString( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 255, this );
             
             __context__.SourceCodeLine = 177;
             BUSY  .Value = (ushort) ( 1 ) ; 
@@ -58,7 +58,7 @@ namespace UserModule_BRIBELIA_GARNETO_SHUTTER_FULL_ADDRESS_V2_01
                 
                 
                     __context__.SourceCodeLine = 182;
-                    nSTR  .UpdateValue ( "\t\u0007" + Functions.Chr (  ID) + "\0" + "pB"  ) ; 
+                    CMD  .UpdateValue ( "\t\u0007" + Functions.Chr (  ID) + "\0" + "pB"  ) ; 
                     
                     
                 }
@@ -71,7 +71,7 @@ namespace UserModule_BRIBELIA_GARNETO_SHUTTER_FULL_ADDRESS_V2_01
                     
                     
                         __context__.SourceCodeLine = 187;
-                        nSTR  .UpdateValue ( "\t\u0007" + Functions.Chr (  ID) + "\0" + "p\u00C2"  ) ; 
+                        CMD  .UpdateValue ( "\t\u0007" + Functions.Chr (  ID) + "\0" + "p\u00C2"  ) ; 
                         
                         
                     }
@@ -91,7 +91,7 @@ namespace UserModule_BRIBELIA_GARNETO_SHUTTER_FULL_ADDRESS_V2_01
                                     
                                     
                                     __context__.SourceCodeLine = 194;
-                                    nSTR  .UpdateValue ( "\t\u0007" + Functions.Chr (  ID) + "\0" + "pB"  ) ; 
+                                    CMD  .UpdateValue ( "\t\u0007" + Functions.Chr (  ID) + "\0" + "pB"  ) ; 
                                     
                                     
                                 } 
@@ -107,7 +107,7 @@ namespace UserModule_BRIBELIA_GARNETO_SHUTTER_FULL_ADDRESS_V2_01
                                         
                                         
                                             __context__.SourceCodeLine = 199;
-                                            nSTR  .UpdateValue ( "\t\u0007" + Functions.Chr (  ID) + "\0" + "p\u00C2"  ) ; 
+                                            CMD  .UpdateValue ( "\t\u0007" + Functions.Chr (  ID) + "\0" + "p\u00C2"  ) ; 
                                             
                                             
                                         } 
@@ -123,7 +123,7 @@ namespace UserModule_BRIBELIA_GARNETO_SHUTTER_FULL_ADDRESS_V2_01
                                                 
                                                 
                                                     __context__.SourceCodeLine = 204;
-                                                    nSTR  .UpdateValue ( ""  ) ; 
+                                                    CMD  .UpdateValue ( ""  ) ; 
                                                     
                                                     
                                                 }
@@ -149,7 +149,7 @@ namespace UserModule_BRIBELIA_GARNETO_SHUTTER_FULL_ADDRESS_V2_01
                             
                             
                                 __context__.SourceCodeLine = 211;
-                                nSTR  .UpdateValue ( ""  ) ; 
+                                CMD  .UpdateValue ( ""  ) ; 
                                 
                                 
                             }
@@ -163,12 +163,12 @@ namespace UserModule_BRIBELIA_GARNETO_SHUTTER_FULL_ADDRESS_V2_01
             
             
             __context__.SourceCodeLine = 214;
-            if ( ( ( nSTR != "" ) ) ) 
+            if ( ( ( CMD != "" ) ) ) 
                 { 
                 
                 
                     __context__.SourceCodeLine = 216;
-                    MakeString ( TX__DOLLAR__ , "{0}", nSTR ) ; 
+                    MakeString ( TX__DOLLAR__ , "{0}", CMD ) ; 
                     
                     
                 } 
@@ -431,7 +431,7 @@ namespace UserModule_BRIBELIA_GARNETO_SHUTTER_FULL_ADDRESS_V2_01
     }
     
     public UserModuleClass_BRIBELIA_GARNETO_SHUTTER_FULL_ADDRESS_V2_01 ( string InstanceName, string ReferenceID, Crestron.Logos.SplusObjects.CrestronStringEncoding nEncodingType ) : base( InstanceName, ReferenceID, nEncodingType ) {}
-    public new int IsNull(object obj)
+    public int IsNull(object obj)
     { 
     return (obj == null) ? 1 : 0;
     
