@@ -67,7 +67,7 @@ namespace UserModule_ANALOG_MEMORY_V2_01
                     __context__.SourceCodeLine = 67;
                     I = (ushort) ( 0 ) ; 
                     __context__.SourceCodeLine = 69;
-                    ushort __FN_FOREND_VAL__1 = (ushort)( (ushort) ( 1 )); 
+                    ushort __FN_FOREND_VAL__1 = (ushort) ( 1 ); 
                     ushort __FN_FORINIT_VAL__1 = (ushort) ( 1024 ); 
                     // As a ushort, -1 becomes 65535, so "NUMINPUTS += 65535" wraps around and acts
                     // as a decrement of one.
